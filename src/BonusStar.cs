@@ -124,7 +124,7 @@ public class BonusStar : MonoBehaviour {
 				HowStarShow = Side.Left;
 			}
 		}
-		if(Other.tag == "RoketkaEnemy" && renderer.enabled == true)
+		if((Other.tag == "RoketkaPlayer" || Other.tag == "RoketkaEnemy") && renderer.enabled == false)
 		{
 			inRocketka = true;
 		}
@@ -147,6 +147,7 @@ public class BonusStar : MonoBehaviour {
 		// the spawn point, so the star never appears inside a racket.
 		float ranAngle = Random.Range(-180, 180);
 		toRootBonusStar.Rotate(0, ranAngle, 0);
+		yield return new WaitForFixedUpdate();
 		
 		while(inRocketka)
 		{
