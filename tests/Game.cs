@@ -16,7 +16,11 @@ static class Game
 		MainMenu.SoundMusic = MainMenu.SoundFX = MainMenu.AccelState = MainMenu.NoFirstRun = false;
 		MainMenu.LifeScale = 0;
 		MainMenu.DifficultLevel = DifLevel.Normal;
-		Prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		if (Prefs != null)
+		{
+			File.Delete(Prefs);
+		}
+		Prefs = Path.Combine(System.AppContext.BaseDirectory, Path.GetRandomFileName());
 		if (prefs.Length > 0)
 		{
 			File.WriteAllLines(Prefs, prefs);
