@@ -53,6 +53,13 @@ static class Game
 		Do("click " + (r.x + r.width / 2) + " " + (r.y + r.height / 2));
 	}
 
+	// A click on a menu button, then the frames that bring its screen in front.
+	public static void Open(string button)
+	{
+		Click(button);
+		Do("wait 0.1");
+	}
+
 	// Waits until the condition holds, at most the given seconds; says whether it came.
 	public static bool Until(System.Func<bool> condition, float seconds = 10)
 	{

@@ -48,11 +48,9 @@ public class JobTests
 		GameObject[] planes = Camera.mainCamera.GetComponent<MainMenu>().toPlanes;
 		foreach ((string button, int plane) in new[] { ("player mode", 3), ("options", 2), ("rules", 4), ("credits", 1) })
 		{
-			Game.Click(button);
-			Game.Do("wait 0.1");
+			Game.Open(button);
 			Assert.Equal(Vector3.zero, planes[plane].transform.position);
-			Game.Click("back");
-			Game.Do("wait 0.1");
+			Game.Open("back");
 			Assert.Equal(Vector3.zero, planes[0].transform.position);
 		}
 		Game.Click("exit");
@@ -63,8 +61,7 @@ public class JobTests
 	public void OptionsFlipOnATapAndAreSavedOnLeaving()
 	{
 		Game.Menu();
-		Game.Click("options");
-		Game.Do("wait 0.1");
+		Game.Open("options");
 		foreach (string option in new[] { "music on", "effects on", "one life a miss", "buttons" })
 		{
 			Game.Click(option);
@@ -80,13 +77,10 @@ public class JobTests
 	public void CreditsShowThreeLinesAndTheRulesScrollWithTheSlider()
 	{
 		Game.Menu();
-		Game.Click("credits");
-		Game.Do("wait 0.1");
+		Game.Open("credits");
 		Assert.Equal(3, GUI.Drawn.Count(d => d.kind == "text" && Program.OnScreen(d.rect)));
-		Game.Click("back");
-		Game.Do("wait 0.1");
-		Game.Click("rules");
-		Game.Do("wait 0.1");
+		Game.Open("back");
+		Game.Open("rules");
 		float Top(string what) => GUI.Drawn.First(d => d.what.StartsWith(what)).rect.y;
 		Assert.Equal((50, 140, 760), (Top("Rules\n"), Top("rules ball"), Top("rules controls")));
 		Rect slider = GUI.Drawn.First(d => d.kind == "slider" && Program.OnScreen(d.rect)).rect;
@@ -99,11 +93,8 @@ public class JobTests
 	public void ADifficultyOpensTheLoadScreenWhichLoadsTheGameAtIt()
 	{
 		Game.Menu();
-		foreach (string button in new[] { "player mode", "vs computer" })
-		{
-			Game.Click(button);
-			Game.Do("wait 0.1");
-		}
+		Game.Open("player mode");
+		Game.Open("vs computer");
 		Game.Click("hard");
 		Assert.Equal("LoadScreen", Application.loadedLevelName);
 		Game.Do("wait 0.05");
@@ -115,8 +106,7 @@ public class JobTests
 	public void VsPlayerOpensTheTwoPlayerSceneWhoseTopRacketAnswersZXAndItsButtons()
 	{
 		Game.Menu();
-		Game.Click("player mode");
-		Game.Do("wait 0.1");
+		Game.Open("player mode");
 		Game.Click("vs player");
 		Game.Do("wait 0.05");
 		Assert.Equal("02", Application.loadedLevelName);

@@ -105,8 +105,7 @@ public class RuleTests
 	{
 		Game.Start(800, 480, "NoFirstRun=1", "Accel=1", "SoundMusic=1", "SoundFX=1", "LifeScale=2");
 		Game.Do("wait 0.1");
-		Game.Click("options");
-		Game.Do("wait 0.1");
+		Game.Open("options");
 		Assert.True(Game.Drawn("music off") && Game.Drawn("effects off") && Game.Drawn("two lives a miss") && Game.Drawn("tilt"));
 		Assert.Equal(2, MainMenu.LifeScale);
 	}
@@ -115,8 +114,7 @@ public class RuleTests
 	public void AToggleFlipsOnTheReleaseOnlyAndOnlyOneToggleTakesIt()
 	{
 		Game.Menu();
-		Game.Click("options");
-		Game.Do("wait 0.1");
+		Game.Open("options");
 		Game.Do("hold 300 100");
 		Game.Do("wait 0.5");
 		Assert.False(MainMenu.SoundMusic);
