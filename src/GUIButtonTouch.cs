@@ -72,6 +72,9 @@ public class GUIButtonTouch : MonoBehaviour {
 					if(Screen.height - Input.mousePosition.y >= _ButtonRect.y) {
 						if(Screen.height - Input.mousePosition.y <= _ButtonRect.y + _ButtonRect.height) {
 							ReturnValue = true;
+							// Clearing the flag stops a later button, or a later OnGUI pass, from reacting
+							// to the same release within this frame.
+							TochedButtonUp = false;
 						}
 					}
 				}

@@ -111,7 +111,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void AToggleFlipsOnTheReleaseOnlyAndOnlyOneToggleTakesIt()
+	public void AToggleFlipsOnTheReleaseOnlyAndOnlyOneToggleOrButtonTakesIt()
 	{
 		Game.Menu();
 		Game.Open("options");
@@ -126,5 +126,8 @@ public class RuleTests
 		GUIButtonTouch touch = Game.Get<GUIButtonTouch>("RootScripts");
 		Rect corner = new Rect(0, 0, 10, 10);
 		Assert.Equal((true, false), (touch.DrawToggleTouchSingle(corner, null, null, false), touch.DrawToggleTouchSingle(corner, null, null, false)));
+		// So with buttons, as when OnGUI runs more than once in the release frame.
+		Game.Do("click 5 5");
+		Assert.Equal((true, false), (touch.DrawButtonTouchSingle(corner, null, null), touch.DrawButtonTouchSingle(corner, null, null)));
 	}
 }
