@@ -130,6 +130,16 @@ public class BonusStar : MonoBehaviour {
 		}
 	}
 
+	// A racket that already overlaps the spawn point sends no new enter, so it is marked on
+	// each step it stays.
+	void OnTriggerStay(Collider Other)
+	{
+		if((Other.tag == "RoketkaPlayer" || Other.tag == "RoketkaEnemy") && renderer.enabled == false)
+		{
+			inRocketka = true;
+		}
+	}
+
 	void OnTriggerExit(Collider Other)
 	{
 		if(Other.tag == "RoketkaPlayer" && renderer.enabled == false
