@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Steers a racket each frame by picking a direction (-1, 0, 1) toward the ball's predicted point
-/// and passing it to ControlPlayerRacetka as a Side.
+/// Steers a racket each frame by picking a Side (-1, 0, 1) toward the ball's predicted point and
+/// passing it to ControlPlayerRacetka.
 /// </summary>
 public class AI : MonoBehaviour {
 	
@@ -10,7 +10,7 @@ public class AI : MonoBehaviour {
 	public 	GameObject toBall;				// Указываем на мяч. Получаем по нему информацию
 	
 	//Параметры AI
-	private int DirectionMove;				// Направление движения AI (-1, 0, 1)
+	private Side DirectionMove;				// Направление движения AI (-1, 0, 1)
 	private bool DirChange;					// Метка, для упрощения алгоритма изменения направления движения
 	
 	// Управление сложностью AI
@@ -24,7 +24,7 @@ public class AI : MonoBehaviour {
                         
 	void Start ()
 	{
-		DirectionMove = 1;
+		DirectionMove = Side.Left;
 		SwitchRandom = true;
 	}
 	
@@ -73,18 +73,18 @@ public class AI : MonoBehaviour {
 		// previous direction.
 		if(Dist2 > Dist1)
 		{
-			DirectionMove = -1;
+			DirectionMove = Side.Right;
 		}
 		if(Dist2 < Dist1)
 		{
-			DirectionMove = 1;
+			DirectionMove = Side.Left;
 		}
 		
 		// Stops inside the dead zone of AngleDiff degrees, which keeps the racket from jittering
 		// around the target.
 		if(Vector3.Angle(CalcInv, toEnemyRaketka.transform.position) < AngleDiff)
 		{
-			DirectionMove = 0;
+			DirectionMove = Side.Center;
 		}
 
 		Debug.DrawLine(Vector3.zero, toBall.GetComponent<BallControl>().PointToMoveEnemy(), Color.black);
@@ -104,23 +104,22 @@ public class AI : MonoBehaviour {
 		
 		if(Dist2 > Dist1)
 		{
-			DirectionMove = -1;
+			DirectionMove = Side.Right;
 		}
 		if(Dist2 < Dist1)
 		{
-			DirectionMove = 1;
+			DirectionMove = Side.Left;
 		}
 		
 		// Here RandomAngle widens or narrows the dead zone instead of shifting the aim.
 		if(Vector3.Angle(toBall.GetComponent<BallControl>().PointToMovePlayer(), 
 			toEnemyRaketka.transform.position) + RandomAngle < AngleDiff)
 		{
-			DirectionMove = 0;
+			DirectionMove = Side.Center;
 		}
 	}
 		
-		// The int is cast straight to Side, so Side's values must match -1, 0 and 1.
-		GetComponent<ControlPlayerRacetka>().InputAIControl((Side)DirectionMove);
+		GetComponent<ControlPlayerRacetka>().InputAIControl(DirectionMove);
 	}
 	
 	public void SetChangeDiff()
