@@ -152,7 +152,7 @@ void FixedUpdate()
 
 void Update ()
 {
-	if(MainMenu.NumScreenSize == 0)
+	if(MainMenu.NumScreenSize == ScreenSize.NexusOne)
 	{
 		MenuRectFinal = MenuRect0;
 		ButtRectFinal = ButtRect0;

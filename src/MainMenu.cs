@@ -136,7 +136,7 @@ public class MainMenu : MonoBehaviour {
 	{
 		// Layouts are picked again every frame, so changing CurScreenSize at run time takes effect
 		// on the next frame.
-		if (CurScreenSize == 0)
+		if (CurScreenSize == ScreenSize.NexusOne)
 		{
 			CreditsRectScreenFinal = CreditsRectScreen0;
 			MenuButtonsRectScreenFinal = MenuButtonsRectScreen0;
