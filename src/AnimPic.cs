@@ -24,7 +24,7 @@ public class AnimPic : MonoBehaviour {
 	/// </summary>
 	IEnumerator AnimPictures()
     {
-        renderer.material.mainTexture = (Texture)Pic[i];
+        renderer.material.mainTexture = Pic[i];
         yield return new WaitForSeconds(SpeedChange);
 
         i += dir;
