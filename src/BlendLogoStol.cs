@@ -13,7 +13,6 @@ public class BlendLogoStol : MonoBehaviour {
 	void Update ()
 	{
 		// Fades _Blend from 0 to 1 over 100 seconds after Start, then holds at 1.
-		float ddd = Mathf.Clamp((Time.time - FirstTime) / 100.0f, 0, 1);
-		renderer.material.SetFloat("_Blend", ddd);
+		renderer.material.SetFloat("_Blend", Mathf.Clamp((Time.time - FirstTime) / 100.0f, 0, 1));
 	}
 }
