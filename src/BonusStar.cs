@@ -88,7 +88,7 @@ public class BonusStar : MonoBehaviour {
 			// && binds tighter than ||, so the down arrow activates without a double tap on any
 			// button.
 			if(ButtonDoublePress() && HowBtnPressed == HowStarShow
-				|| Input.GetKeyDown(UnityEngine.KeyCode.DownArrow))
+				|| Input.GetKeyDown(KeyCode.DownArrow))
 			{
 				BonusActivate();
 			}
