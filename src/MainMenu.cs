@@ -454,9 +454,9 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		//difficult easy
-		Rect _Menu = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[0]);
+		Rect _DifficultButtonRect = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[0]);
 		
-		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_Menu,
+		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_DifficultButtonRect,
 		DifficultLevelTexOff[0],
 		DifficultLevelTexOn[0]);
 
@@ -468,9 +468,9 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		//difficult normal
-		_Menu = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[1]);
+		_DifficultButtonRect = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[1]);
 		
-		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_Menu,
+		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_DifficultButtonRect,
 		DifficultLevelTexOff[1],
 		DifficultLevelTexOn[1]);
 
@@ -481,9 +481,9 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		//difficult hard
-		_Menu = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[2]);
+		_DifficultButtonRect = ReturnNewButtonRect(toGuiPos[5], DifficultLevelRectFinal[2]);
 		
-		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_Menu,
+		_Result = toGUIButtonTouch.DrawButtonTouchSingle(_DifficultButtonRect,
 		DifficultLevelTexOff[2],
 		DifficultLevelTexOn[2]);
 
